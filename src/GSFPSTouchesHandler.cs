@@ -1,0 +1,32 @@
+public class GSFPSTouchesHandler : UnityEngine.EventSystems.EventTrigger {
+    public GSFPSTouchesHandler() {
+    }
+    /// <summary>
+    /// Static, so all instances raise these same events; subscribers stay referenced until they
+    /// unsubscribe.
+    /// </summary>
+    public static event GSFPSTouchesHandler.TouchDelegate onTouchBeginEvent;
+    public static event GSFPSTouchesHandler.TouchDelegate onTouchMovEvent;
+    public static event GSFPSTouchesHandler.TouchDelegate onTouchEndEvent;
+    public override void OnBeginDrag(UnityEngine.EventSystems.PointerEventData data) {
+        // Copied to a local so a subscriber removed between the null check and the call cannot
+        // cause a null invocation.
+        var handler = onTouchBeginEvent;
+        if (handler != null) {
+            handler(data.position);
+        }
+    }
+    public override void OnDrag(UnityEngine.EventSystems.PointerEventData data) {
+        var handler = onTouchMovEvent;
+        if (handler != null) {
+            handler(data.position);
+        }
+    }
+    public override void OnEndDrag(UnityEngine.EventSystems.PointerEventData data) {
+        var handler = onTouchEndEvent;
+        if (handler != null) {
+            handler(data.position);
+        }
+    }
+    public delegate void TouchDelegate(UnityEngine.Vector2 touch);
+}
