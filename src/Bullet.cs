@@ -168,6 +168,12 @@ public class Bullet : MonoBehaviour
 			"time", 0.05f, "onupdate", "f1" , "ignoretimescale" , true));
 	}
 
+	// Receives the time scale values that TargetHit's tweens send.
+	void f1(float val)
+	{
+		Time.timeScale = val;
+	}
+
 	public void OnAnimationCompleteEvent(int state)
 	{
 		// Throw state: the bullet starts moving and turns its back to the target's collider,

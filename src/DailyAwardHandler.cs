@@ -11,7 +11,7 @@ public class DailyAwardHandler : MonoBehaviour {
 		// Adds 50 to the saved coin total, then hides the popup so this showing can't be claimed
 		// twice.
 		PlayerPrefs.SetInt (GameConstants.coins, PlayerPrefs.GetInt(GameConstants.coins, 0) + 50);
-		HF.TotalCoins = 50;
+		HF.TotalCoins = PlayerPrefs.GetInt(GameConstants.coins, 0);
 		this.gameObject.SetActive (false);
 	}
 

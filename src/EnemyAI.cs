@@ -276,6 +276,13 @@ public class EnemyAI : MonoBehaviour {
 				
 				animation_.Play(deathPrefix);
 			}
+			else
+			{
+				// The replacement takes the enemy's place and pose.
+				dead = Instantiate(deadReplacement, transform.position, transform.rotation);
+				CopyTransformsRecurse(transform, dead);
+				Destroy(gameObject);
+			}
 		}
 
 		if(laserObject)

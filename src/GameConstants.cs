@@ -9,6 +9,7 @@ public class GameConstants : MonoBehaviour {
 
 	public static string tutorial				= "Tutorial";
 	public static string levelsUnlocked 		= "LevelsUnlocked";
+	public static string currentLevel 			= "CurrentLevel";
 	public static string coins 					= "Coins";
 	public static string musicValue 			= "MusicValue";
 	public static string fxValue 				= "FXValue";
