@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using SWS;
 using UnityEngine;
 using Xunit;
@@ -22,15 +23,26 @@ public abstract class GameTest : IDisposable
 	protected void Restart()
 	{
 		Engine.Reset(prefs);
-		typeof(SessionManager).TypeInitializer.Invoke(null, null);
-		typeof(GameConstants).TypeInitializer.Invoke(null, null);
-		Application.logMessageReceived += (message, stack, type) => logs.Add(message);
+		foreach (Type type in new[] { typeof(SessionManager), typeof(GameConstants) })
+		{
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Static))
+				field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+			// The runtime runs a type initializer once; a new run of the game runs it again.
+			DynamicMethod initializer = new DynamicMethod("Initialize", null, Type.EmptyTypes, type.Module, true);
+			ILGenerator il = initializer.GetILGenerator();
+			il.Emit(OpCodes.Call, type.TypeInitializer);
+			il.Emit(OpCodes.Ret);
+			initializer.Invoke(null, null);
+		}
+		Application.logMessageReceived += (message, stack, type) => logs.Add(type == LogType.Exception ? "Exception: " + message : message);
 	}
 
+	// A script that throws fails the test, though the frame went on.
 	public void Dispose()
 	{
 		Engine.Reset(prefs);
 		File.Delete(prefs);
+		Assert.DoesNotContain(logs, l => l.StartsWith("Exception: "));
 	}
 
 	protected bool Logged(string text) { return logs.Any(l => l.Contains(text)); }
