@@ -30,12 +30,9 @@ public class WeaponBehavior : MonoBehaviour
 
 public class InputControl : MonoBehaviour
 {
-	public bool movingForward;
-
-	// "Down" holds the forward input, anything else lets it go.
+	// There is no input device to hold or release.
 	public void moveForward(string state)
 	{
-		movingForward = state == "Down";
 	}
 }
 

@@ -85,6 +85,9 @@ public class MenuTests : GameTest
 		Assert.True(shop.notEnoughCoinsDialog.activeSelf);
 		Assert.Equal(0, PlayerPrefs.GetInt(GameConstants.gun3));
 		Assert.Equal(500, HeaderFooter.Instance.TotalCoins);
+		shop.PreviousClicked();
+		Assert.True(shop.nextButton.activeSelf && shop.sniperGuns[1].activeSelf);
+		Assert.False(shop.sniperGuns[2].activeSelf);
 		shop.OnUnlockAllGunsPurchased();
 		Assert.Equal(1, PlayerPrefs.GetInt(GameConstants.gun3));
 		Assert.False(shop.unlockAllButton.activeSelf || shop.buyButton.activeSelf);

@@ -106,7 +106,7 @@ namespace UnityEngine
 		public void Emit() { particleCount++; }
 	}
 
-	public enum TextureFormat { Alpha8, RGB24, RGBA32 }
+	public enum TextureFormat { Alpha8 }
 
 	public class Texture2D : Object
 	{
@@ -126,12 +126,11 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft }
 
 	public class GUIStyleState
 	{

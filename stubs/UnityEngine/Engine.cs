@@ -44,11 +44,11 @@ namespace UnityEngine
 			scenes[buildIndex] = build;
 		}
 
-		// Unloads every object but the DontDestroyOnLoad ones, then builds the scene at once.
+		// Unloads every object, then builds the scene at once.
 		public static void LoadScene(int buildIndex)
 		{
 			foreach (GameObject go in objects.ToArray())
-				if (go.transform.parent == null && !go.keepOnLoad)
+				if (go.transform.parent == null)
 					DestroyNow(go);
 			Action build;
 			if (scenes.TryGetValue(buildIndex, out build))
@@ -143,7 +143,6 @@ namespace UnityEngine
 			Time.deltaTime = Time.unscaledDeltaTime = 0f;
 			Time.timeScale = 1f;
 			Application.ClearLog();
-			Physics.ignored.Clear();
 			QualitySettings.SetQualityLevel(0);
 			PlayerPrefs.Load(prefsFile);
 		}

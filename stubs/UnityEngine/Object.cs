@@ -51,11 +51,6 @@ namespace UnityEngine
 			Engine.Destroy(obj, t);
 		}
 
-		public static void DontDestroyOnLoad(Object target)
-		{
-			(target as GameObject ?? ((Component)target).gameObject).keepOnLoad = true;
-		}
-
 		public static T FindObjectOfType<T>() where T : Object
 		{
 			return Engine.ActiveObjects().SelectMany(go => go.components).OfType<T>().FirstOrDefault();
@@ -66,7 +61,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeFlag = true;
-		internal bool keepOnLoad;
 		public string tag = "Untagged";
 		public int layer;
 

@@ -72,17 +72,8 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		internal static readonly HashSet<int> ignored = new HashSet<int>();
-
-		public static void IgnoreLayerCollision(int layer1, int layer2)
-		{
-			ignored.Add(Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2));
-		}
-
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-		{
-			return ignored.Contains(Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2));
-		}
+		// There is no solver whose collisions could be ignored.
+		public static void IgnoreLayerCollision(int layer1, int layer2) { }
 
 		// Every enabled collider of an active object whose bounds the ray enters within maxDistance,
 		// in no set order; a ray that starts inside a collider does not hit it.

@@ -25,7 +25,7 @@ namespace UnityEngine
 		public static float unscaledTime { get { return (float)unscaledNow; } }
 	}
 
-	public enum LogType { Error, Assert, Warning, Log, Exception }
+	public enum LogType { Error, Log, Exception }
 
 	public static class Debug
 	{
@@ -157,7 +157,7 @@ namespace UnityEngine
 
 		public bool isDone { get { return request.IsCompleted; } }
 		public string error { get { return request.Result.Value; } }
-		public byte[] bytes { get { return request.Result.Key; } }
+		byte[] bytes { get { return request.Result.Key; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
 		// Takes the PNG's size from its header; the pixels are not kept.
@@ -185,7 +185,7 @@ namespace UnityEngine
 		public static int GetQualityLevel() { return level; }
 	}
 
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+	public enum FullScreenMovieControlMode { CancelOnInput }
 
 	public static class Handheld
 	{
