@@ -64,8 +64,8 @@ public static class Scenes
 		HeaderFooter header = Add<HeaderFooter>("HeaderFooter", root, false);
 		header.coinsText = Add<Text>("Coins", header.transform);
 		manager.commonHeaderFooter = header.gameObject;
-		manager.headerSettings = New("Header", header.transform).transform;
-		manager.footerSettings = New("Footer", header.transform).transform;
+		manager.headerSettings = New("Header", root).transform;
+		manager.footerSettings = New("Footer", root).transform;
 		for(int i = 0; i < 4; i++)
 		{
 			New("Header" + i, manager.headerSettings, false);

@@ -23,12 +23,14 @@ public class GamePlayManager : MonoBehaviour
 	{
 		ArcheryDamage.OnArcheryHit += CompleteLevel;
 		PickUp.OnFoodEaten += CompleteLevel;
+		EnemyAI.OnEnemyDeathReason += FailLevel;
 	}
 
 	void OnDisable()
 	{
 		ArcheryDamage.OnArcheryHit -= CompleteLevel;
 		PickUp.OnFoodEaten -= CompleteLevel;
+		EnemyAI.OnEnemyDeathReason -= FailLevel;
 	}
 
 	void Start()
@@ -43,7 +45,7 @@ public class GamePlayManager : MonoBehaviour
 		{
 			LevelComplete();
 		}
-		// A respawn clears the flag, which hides the dialog again.
+		// A respawn clears the flag, which hides the dialog and the common header again.
 		else if(SessionManager.isLevelFailed != levelFailedDialog.activeSelf)
 		{
 			LevelFailed(SessionManager.isLevelFailed);
@@ -53,6 +55,12 @@ public class GamePlayManager : MonoBehaviour
 	void CompleteLevel()
 	{
 		SessionManager.isLevelComplete = true;
+	}
+
+	void FailLevel(string reason)
+	{
+		SessionManager.gameOverReason = reason;
+		SessionManager.isLevelFailed = true;
 	}
 
 	void LevelComplete()
@@ -72,8 +80,8 @@ public class GamePlayManager : MonoBehaviour
 		gameOverReasonText.text = SessionManager.gameOverReason;
 		uiHandler.SetControls(!failed);
 		levelFailedDialog.SetActive(failed);
-		if(failed && OnSetHeaderFooter != null)
-			OnSetHeaderFooter(true);
+		if(OnSetHeaderFooter != null)
+			OnSetHeaderFooter(failed);
 	}
 
 	public void HomeClicked()

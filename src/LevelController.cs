@@ -19,6 +19,21 @@ public class LevelController : MonoBehaviour {
     public static event AlertTarget OnAlertTarget;
     public Transform hostage;
     public Transform enemy;
+
+    void OnEnable()
+    {
+        global::AlertEnemies.OnEnemiesAlerted += AlertEnemies;
+        EnemyManager.OnAlertHostage += AlertHostage;
+        EnemyManager.OnAlertHostageVillan += AlertEnemy;
+    }
+
+    void OnDisable()
+    {
+        global::AlertEnemies.OnEnemiesAlerted -= AlertEnemies;
+        EnemyManager.OnAlertHostage -= AlertHostage;
+        EnemyManager.OnAlertHostageVillan -= AlertEnemy;
+    }
+
     /// <summary>
     /// Only the first call does anything; the flag stays set, so the enemies can't be alerted
     /// twice.

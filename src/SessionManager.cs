@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// State of the running session, shared by the menus and gameplay. Only gunNo starts from a saved
-/// value.
+/// State of the running session, shared by the menus and gameplay. Only gunNo and isTutorial start
+/// from saved values.
 /// </summary>
 public class SessionManager : MonoBehaviour {
 
@@ -11,7 +11,7 @@ public class SessionManager : MonoBehaviour {
 	public static bool isLevelComplete;
 	public static int currentLevel;
 	public static int screenToLoad;
-	public static bool isTutorial;
+	public static bool isTutorial = PlayerPrefs.GetInt(GameConstants.tutorial, 0) == 0;
 	public static int noOfHeadshots;
 	public static int totalLevels = 15;
 	public static bool isDoubleHealth;

@@ -36,6 +36,8 @@ public class Tutorial : MonoBehaviour
 
         tutorialData.SetActive(true);
         tutorialBar.SetActive(true);
+        if (tutorialCo != null)
+            StopCoroutine(tutorialCo);
         tutorialCo = StartCoroutine(StartTextAnimation());
 
     }
@@ -121,6 +123,8 @@ public class Tutorial : MonoBehaviour
     {
 
         tutorialData.SetActive(false);
+        PlayerPrefs.SetInt(GameConstants.tutorial, 1);
+        SessionManager.isTutorial = false;
         ArrangeScales();
     }
     void ArrangeScales()

@@ -28,8 +28,10 @@ public class GameplayTests : GameTest
 		Run(2.5f);
 		Assert.Equal("Tap to Shoot", tutorial.tutorialText.text);
 		Assert.True(tutorial.fireButton.GetComponent<Animation>().isPlaying && tutorial.tutorialData.activeSelf);
-		Run(10f);
-		Assert.False(tutorial.tutorialData.activeSelf);
+		Run(5f);
+		Assert.True(tutorial.tutorialData.activeSelf);
+		Run(5f);
+		Assert.False(tutorial.tutorialData.activeSelf || SessionManager.isTutorial);
 	}
 
 	[Fact]
@@ -42,6 +44,9 @@ public class GameplayTests : GameTest
 		Assert.False(tutorial.tutorialData.activeSelf);
 		Run(3f);
 		Assert.Equal("", tutorial.tutorialText.text);
+		Engine.Quit();
+		Restart();
+		Assert.True(Menu(3).headerSettings.GetChild(3).GetChild(1).gameObject.activeInHierarchy);
 	}
 
 	[Fact]
@@ -157,17 +162,15 @@ public class GameplayTests : GameTest
 	[Fact]
 	public void DeathsTellCiviliansHostagesAndForbiddenKillsApart()
 	{
+		GamePlayManager play = Menu(3).gamePlayManager.GetComponent<GamePlayManager>();
 		Add<EnemyManager>("EnemyManager");
 		int civilians = 0, captorAlerts = 0, hostageAlerts = 0;
-		string reason = null;
 		EnemyManager.PublicDeath onCivilian = () => civilians++;
 		EnemyManager.AlertHostageVillan onCaptor = () => captorAlerts++;
 		EnemyManager.AlertHostage onHostage = () => hostageAlerts++;
-		EnemyAI.EnemyDeathReason onReason = r => reason = r;
 		EnemyManager.OnPublicDeath += onCivilian;
 		EnemyManager.OnAlertHostageVillan += onCaptor;
 		EnemyManager.OnAlertHostage += onHostage;
-		EnemyAI.OnEnemyDeathReason += onReason;
 		EnemyAI hostage = Enemy("Hostage", EnemyAI.State.hostage);
 		EnemyAI captor = Enemy("SoldierBadNPC", EnemyAI.State.hostageVillan);
 		EnemyAI guard = Enemy("SoldierBadNPCGuard");
@@ -180,10 +183,11 @@ public class GameplayTests : GameTest
 		EnemyManager.OnPublicDeath -= onCivilian;
 		EnemyManager.OnAlertHostageVillan -= onCaptor;
 		EnemyManager.OnAlertHostage -= onHostage;
-		EnemyAI.OnEnemyDeathReason -= onReason;
 		Assert.Equal(new[] { 1, 1, 1 }, new[] { civilians, captorAlerts, hostageAlerts });
-		Assert.Equal("Keep him alive", reason);
 		Assert.True(guard.animation_.IsPlaying("death"));
+		Frame();
+		Assert.True(play.levelFailedDialog.activeSelf);
+		Assert.Equal("Keep him alive", play.gameOverReasonText.text);
 	}
 
 	[Fact]
@@ -265,7 +269,10 @@ public class GameplayTests : GameTest
 		level.npcEnemies = new[] { npc };
 		level.otherProps = new Transform[0];
 		Frame();
-		level.AlertEnemies();
+		GameObject alarm = New("Alarm");
+		alarm.AddComponent<BoxCollider>();
+		alarm.AddComponent<AlertEnemies>().tagToBeCompared = "Player";
+		alarm.SendMessage("OnTriggerEnter", Player());
 		Assert.Equal(new[] { EnemyAI.State.alert, EnemyAI.State.alert }, new[] { soldier.currentState, walker.currentState });
 		Assert.Equal(100000000f, npc.shootRange);
 		soldier.ChangeState(EnemyAI.State.walk);
@@ -304,10 +311,12 @@ public class GameplayTests : GameTest
 		Run(1.05f);
 		Assert.True(captor.gameObject.activeInHierarchy);
 		Frame();
-		level.AlertHostage();
-		Assert.True(hostage.animation_.IsPlaying("run"));
-		level.AlertEnemy();
+		hostage.ChangeState(EnemyAI.State.death);
 		Assert.True(captor.animation_.IsPlaying("alert"));
+		hostage.ChangeState(EnemyAI.State.hostage);
+		captor.ChangeState(EnemyAI.State.hostageVillan);
+		captor.ChangeState(EnemyAI.State.death);
+		Assert.True(hostage.animation_.IsPlaying("run"));
 	}
 
 	[Fact]

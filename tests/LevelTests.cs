@@ -43,7 +43,7 @@ public class LevelTests : GameTest
 	{
 		GameManager game = Menu(3);
 		GamePlayManager play = game.gamePlayManager.GetComponent<GamePlayManager>();
-		Assert.True(game.headerSettings.GetChild(3).GetChild(1).gameObject.activeSelf);
+		Assert.True(game.headerSettings.GetChild(3).GetChild(0).gameObject.activeInHierarchy);
 		Assert.False(game.commonHeaderFooter.activeSelf);
 		LevelFinish finish = Add<LevelFinish>("Finish");
 		finish.SendMessage("OnTriggerEnter", Player());

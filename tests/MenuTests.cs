@@ -173,7 +173,7 @@ public class MenuTests : GameTest
 		Assert.False(play.uiHandler.controls.activeSelf);
 		store.WatchVideoButtonClicked(2);
 		Frame();
-		Assert.False(SessionManager.isLevelFailed || play.levelFailedDialog.activeSelf);
+		Assert.False(SessionManager.isLevelFailed || play.levelFailedDialog.activeSelf || menu.commonHeaderFooter.activeSelf);
 		Assert.True(play.uiHandler.controls.activeSelf);
 	}
 

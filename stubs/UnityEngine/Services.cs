@@ -64,7 +64,7 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-standin", "PlayerPrefs.json");
+		static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile, Environment.SpecialFolderOption.DoNotVerify), ".local", "share", "unity-standin", "PlayerPrefs.json");
 		static Dictionary<string, object> values;
 
 		static Dictionary<string, object> Values
