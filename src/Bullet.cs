@@ -196,9 +196,13 @@ public class Bullet : MonoBehaviour
 	void OnDestroy()
 	{
 		// Covers destruction before any hit, so damage and the hit events still fire. isTargetHit
-		// keeps TargetHit from running twice.
+		// keeps TargetHit from running twice. Its time scale tweens go with this object, so time
+		// goes back to normal here.
 		if (!isTargetHit && target)
+		{
 			TargetHit (target);
+			Time.timeScale = 1f;
+		}
 
 		if (OnBulletDestroy_Event != null)
 			OnBulletDestroy_Event();

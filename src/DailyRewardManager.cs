@@ -45,8 +45,11 @@ public class DailyRewardManager : MonoBehaviour {
 			
 			Debug.Log ("Claim Reward");
 			ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " Daily Reward Claimed ");
-			// Subtracting the value from itself resets the total to zero after a claim.
+			// Subtracting the value from itself resets the total to zero after a claim. It is saved
+			// with the time, so loading this scene again in the same run does not show it again.
 			GameConstants.difference -= GameConstants.difference;
+			PlayerPrefs.SetString ("sysString", System.DateTime.Now.ToBinary ().ToString());
+			PlayerPrefs.SetString ("differnce", GameConstants.difference.ToString());
 			StartCoroutine (ShowDailyAward ());
 		} 
 	}

@@ -34,7 +34,6 @@ public class SuccessiveEnemies : MonoBehaviour {
             {
                 if(ray.collider.CompareTag("Flesh"))
                 {
-                    // With a single flesh hit the flag keeps its value from the previous frame.
                     if(hits.Length > 1)
                     {
                         ray = hits[1];
@@ -54,6 +53,10 @@ public class SuccessiveEnemies : MonoBehaviour {
                         {
                             isEnemiesDetected = false;
                         }
+                    }
+                    else
+                    {
+                        isEnemiesDetected = false;
                     }
                 }
                 else

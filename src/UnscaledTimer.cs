@@ -78,7 +78,7 @@ public class UnscaledTimer : MonoBehaviour {
 	public void Decrement(float t)
 	{
 		start -= t;
-		if (start < 0)
+		if (start > Time.unscaledTime)
 			reset();
 	}
 	

@@ -131,6 +131,7 @@ public class GameplayTests : GameTest
 		bullet.SendMessage("OnCollisionEnter", new Collision(Add<BoxCollider>("Wall")));
 		Frame();
 		Assert.True(bullet == null);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]

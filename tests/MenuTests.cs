@@ -205,6 +205,9 @@ public class MenuTests : GameTest
 		GameManager menu = Menu(0);
 		Run(1.1f);
 		Assert.True(menu.dailyAwardDialogue.activeSelf);
+		menu = Menu(0);
+		Run(1.1f);
+		Assert.False(menu.dailyAwardDialogue.activeSelf);
 		Engine.Quit();
 		Restart();
 		menu = Menu(0);

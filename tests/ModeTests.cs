@@ -82,6 +82,8 @@ public class ModeTests : GameTest
 		Run(1f);
 		timer.resume();
 		Assert.Equal(1.5f, timer.GetElapsedSeconds(), 2);
+		timer.Decrement(10f);
+		Assert.Equal(11.5f, timer.GetElapsedSeconds(), 2);
 
 		ChangeAnimation talker = Wire(Add<ChangeAnimation>("Talker"));
 		talker.talkingAnimator = new RuntimeAnimatorController();

@@ -108,8 +108,8 @@ public class CustomCrossPromo : MonoBehaviour {
 							currentPromotionIndex++;
 						
 
-		 			  		this.GetComponent<Image>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 	 							this.GetComponent<Image>().sprite=promotionalSprites[currentPromotionIndex]._sprite;
+		 			  		this.GetComponent<Image>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 			
 	 						log("verifyTextures "+ currentPromotionIndex +" SIZE"+ promotionalSprites.Count);
 				
@@ -135,13 +135,15 @@ public class CustomCrossPromo : MonoBehaviour {
 	////////////CLick Function
 
 	public void onClick(){
+			if(currentPromotionIndex < 0)
+				return;
 			try{
 				StartCoroutine(updateClickCounter());
 					}catch(System.Exception){
 					}
 
-			// Uses the sprite shown last; before the first rotation the index is -1 and this
-			// throws.
+			// Uses the sprite shown last; before the first rotation the index is -1 and a tap does
+			// nothing.
 			Application.OpenURL("http://play.google.com/store/apps/details?id="+System.Uri.EscapeDataString(promotionalSprites[currentPromotionIndex]._package));
 
 			try{
