@@ -34,8 +34,8 @@ public class DailyRewardManager : MonoBehaviour {
 		TimeSpan difference = currentDate.Subtract(oldDate);
 	
 		// The key spells differnce and must stay so, or saved totals are lost.
-		TimeSpan difference1 = TimeSpan.Parse (PlayerPrefs.GetString("differnce", difference.ToString()));
-		GameConstants.difference = difference1;
+		TimeSpan savedDifference = TimeSpan.Parse (PlayerPrefs.GetString("differnce", difference.ToString()));
+		GameConstants.difference = savedDifference;
 		GameConstants.difference += difference;
 
 		Debug.Log (GameConstants.difference.Hours);

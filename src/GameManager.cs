@@ -85,7 +85,7 @@ public class GameManager:MonoBehaviour
 		mainMenu.SetActive (true);
 		// The ad appears after the delay only while this object stays active, since disabling it
 		// stops its coroutines.
-		StartCoroutine(showBackT0MenuAd(2.0f));
+		StartCoroutine(showBackToMenuAd(2.0f));
 		ChangeHeaderFooterData();
 	}
 	void ShowLevelSelection()
@@ -121,7 +121,7 @@ public class GameManager:MonoBehaviour
 	{
 		loading.SetActive (true);
 	}
-	IEnumerator showBackT0MenuAd(float delay)
+	IEnumerator showBackToMenuAd(float delay)
 	{
 
 		yield return new WaitForSeconds(delay);

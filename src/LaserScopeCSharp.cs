@@ -60,10 +60,10 @@ public class LaserScopeCSharp : MonoBehaviour
     {
         if(rotation && targetSpawnPoint)
         {
-            Quaternion rotation = Quaternion.LookRotation(targetSpawnPoint.position - transform.position);
+            Quaternion lookRotation = Quaternion.LookRotation(targetSpawnPoint.position - transform.position);
             // The slerp factor is deltaTime times speed, so at 0.4 and 60 fps the laser closes
             // about 0.7% of the remaining angle per frame.
-            transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime * laserLookAtTargetSpeed);
+            transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.deltaTime * laserLookAtTargetSpeed);
             // Projects a point along the laser as far as the target is away; its gap to the target
             // measures how far off the aim is.
             Vector3 ray = transform.position + transform.forward * (Vector3.Distance(transform.position, targetSpawnPoint.position));

@@ -5,14 +5,14 @@ using SWS;
 
 public class PlayerMovementExtension : MonoBehaviour {
     public GameObject FPSWeapons;
-    PlayerWeapons playerWeopen_;
-    WeaponBehavior weaponBehavoir_;
+    PlayerWeapons playerWeapons_;
+    WeaponBehavior weaponBehavior_;
     splineMove SM;
     InputControl IC;
 	// Use this for initialization
 	void Start () {
-        playerWeopen_ = FPSWeapons.GetComponent<PlayerWeapons>();
-        weaponBehavoir_ = playerWeopen_.CurrentWeaponBehaviorComponent;
+        playerWeapons_ = FPSWeapons.GetComponent<PlayerWeapons>();
+        weaponBehavior_ = playerWeapons_.CurrentWeaponBehaviorComponent;
         IC = gameObject.GetComponent<InputControl>();
     }
 
@@ -34,7 +34,7 @@ public class PlayerMovementExtension : MonoBehaviour {
     {
         IC.moveForward("Up");
         gameObject.GetComponent<Rigidbody>().isKinematic = false;
-        weaponBehavoir_.WeaponAnimationComponent.CrossFade("Ready");
+        weaponBehavior_.WeaponAnimationComponent.CrossFade("Ready");
     }
     public void ReadyAnim()
     {

@@ -29,17 +29,17 @@ public class SuccessiveEnemies : MonoBehaviour {
         }
         else
         {
-            RaycastHit ray = hits[0];
-            if(ray.collider)
+            RaycastHit hit = hits[0];
+            if(hit.collider)
             {
-                if(ray.collider.CompareTag("Flesh"))
+                if(hit.collider.CompareTag("Flesh"))
                 {
                     if(hits.Length > 1)
                     {
-                        ray = hits[1];
-                        if (ray.collider)
+                        hit = hits[1];
+                        if (hit.collider)
                         {
-                            if (ray.collider.CompareTag("Flesh"))
+                            if (hit.collider.CompareTag("Flesh"))
                             {
                                 isEnemiesDetected = true;
                                 Debug.Log("Detected!");
