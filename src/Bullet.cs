@@ -210,7 +210,7 @@ public class Bullet : MonoBehaviour
 
 	private UnscaledTimer CreateUnscaledTimer(float delay_)
 	{
-		GameObject tmpObj   = (GameObject) Instantiate(prefab_unscaledTimer, Vector3.zero, Quaternion.identity);
+		GameObject tmpObj   = Instantiate(prefab_unscaledTimer, Vector3.zero, Quaternion.identity);
 		tmpObj.transform.parent 	= transform;
 		UnscaledTimer tmpTimer   	= (UnscaledTimer) tmpObj.GetComponent("UnscaledTimer");
 		tmpTimer.SetTimeDuration(delay_);

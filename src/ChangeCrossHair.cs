@@ -18,7 +18,7 @@ public class ChangeCrossHair : MonoBehaviour
     void Start()
     {
         
-        myCamera = (this.gameObject.GetComponent(typeof(Camera)) as Camera);
+        myCamera = GetComponent<Camera>();
     }
 
     void Update()

@@ -24,7 +24,7 @@ public class DailyRewardManager : MonoBehaviour {
 		//Check for the first time the game start before calling daily award
 		if (GameConstants.adjustTimer == false) {
 			GameConstants.adjustTimer = true;
-			GameConstants.gameStartTime = System.Convert.ToInt64 (System.DateTime.Now.ToBinary ().ToString ());
+			GameConstants.gameStartTime = System.DateTime.Now.ToBinary ();
 		}
 		currentDate = System.DateTime.Now;
 		// With no saved quit time the default is now, giving a zero gap.
@@ -59,8 +59,7 @@ public class DailyRewardManager : MonoBehaviour {
 		// Adds this session's length and saves the quit time. For example, 20 h saved plus 4 h
 		// away gives 24 h, which is over 23, so the reward shows.
 		currentDate				   = System.DateTime.Now;
-		long temp 				   = GameConstants.gameStartTime;
-		oldDate 				   = DateTime.FromBinary(temp);
+		oldDate 				   = DateTime.FromBinary(GameConstants.gameStartTime);
 		TimeSpan difference = currentDate.Subtract(oldDate);
 		GameConstants.difference += difference;
 		Debug.Log(GameConstants.difference);

@@ -59,7 +59,7 @@ public class FreeMode : MonoBehaviour {
 		// Spawning stops at maxEnemies or once the escape limit is reached exactly.
 		while(currentEnemies < maxEnemies && escapeEnemies != maxEscapeEnemies)
 		{
-			Transform car = Instantiate(enemies[enemyIndex]) as Transform;
+			Transform car = Instantiate(enemies[enemyIndex]);
 			// The splineMove must be on the first child of the spawned prefab.
 			car.GetChild(0).GetComponent<splineMove>().pathContainer = paths[pathIndex];
 			// Enemy prefabs and paths cycle on separate counters, so arrays of different lengths

@@ -1,13 +1,11 @@
 public class GSFPSTouchesHandler : UnityEngine.EventSystems.EventTrigger {
-    public GSFPSTouchesHandler() {
-    }
     /// <summary>
     /// Static, so all instances raise these same events; subscribers stay referenced until they
     /// unsubscribe.
     /// </summary>
-    public static event GSFPSTouchesHandler.TouchDelegate onTouchBeginEvent;
-    public static event GSFPSTouchesHandler.TouchDelegate onTouchMovEvent;
-    public static event GSFPSTouchesHandler.TouchDelegate onTouchEndEvent;
+    public static event TouchDelegate onTouchBeginEvent;
+    public static event TouchDelegate onTouchMovEvent;
+    public static event TouchDelegate onTouchEndEvent;
     public override void OnBeginDrag(UnityEngine.EventSystems.PointerEventData data) {
         // Copied to a local so a subscriber removed between the null check and the call cannot
         // cause a null invocation.

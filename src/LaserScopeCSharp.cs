@@ -46,7 +46,7 @@ public class LaserScopeCSharp : MonoBehaviour
         PlayerHitSpawnPoints.localPosition = positionOfLaserHitting.localPosition;
         // Random.Range with ints excludes the upper bound, so any child index from 0 to childCount
         // - 1 can be picked.
-        targetSpawnPoint = PlayerHitSpawnPoints.GetChild(Random.Range(0, PlayerHitSpawnPoints.childCount)).transform;
+        targetSpawnPoint = PlayerHitSpawnPoints.GetChild(Random.Range(0, PlayerHitSpawnPoints.childCount));
         transform.LookAt(targetSpawnPoint.position);
         rotation = true;
         for(int i = 0; i < PlayerHitSpawnPoints.childCount; i++)
@@ -74,11 +74,11 @@ public class LaserScopeCSharp : MonoBehaviour
                 // required and the name check decides which one is next.
                 if(targetSpawnPoint.name.Contains("1"))
                 {
-                    targetSpawnPoint = PlayerHitSpawnPoints.GetChild(1).transform;
+                    targetSpawnPoint = PlayerHitSpawnPoints.GetChild(1);
                 }
                 else
                 {
-                    targetSpawnPoint = PlayerHitSpawnPoints.GetChild(0).transform;
+                    targetSpawnPoint = PlayerHitSpawnPoints.GetChild(0);
                 }
                 // Exact zero only holds once both children reach the origin, which follows from
                 // the linear tween over PlayerHitSpawnPointsConvergeSpeed seconds.

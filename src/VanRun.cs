@@ -37,7 +37,7 @@ public class VanRun : MonoBehaviour
         closeDoor();
         // The one-second wait lets the close animations play before the van moves.
         yield return new WaitForSeconds(1f);
-        Debug.Log(("working for van "));
+        Debug.Log("working for van ");
         // The van handler is switched on, replacing the chopper, only for screen 0 when it is
         // still inactive; otherwise the existing van just starts moving.
         if (SessionManager.screenToLoad == 0 && !VanHAndlerObject.activeInHierarchy)

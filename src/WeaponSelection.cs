@@ -195,11 +195,8 @@ public class WeaponSelection : MonoBehaviour
 	void YesButtonData()
 	{
 		
-		int price = -1;
-		
-		 		
 		// With price 0 the purchase always succeeds, since the check below is inclusive.
-		price = sniperGunsCost[SelectedGun - 1];
+		int price = sniperGunsCost[SelectedGun - 1];
 		
 		buyDialog.SetActive(false);
 		
@@ -216,7 +213,7 @@ public class WeaponSelection : MonoBehaviour
 			 
 			UnlockAllCheck();
 			
-			gunPurchasedDialog.gameObject.SetActive(true);
+			gunPurchasedDialog.SetActive(true);
 		}
 		else
 		{

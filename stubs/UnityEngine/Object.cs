@@ -77,8 +77,6 @@ namespace UnityEngine
 
 		public Transform transform { get; private set; }
 
-		public GameObject gameObject { get { return this; } }
-
 		public bool activeSelf { get { return activeFlag; } }
 
 		public bool activeInHierarchy
@@ -148,8 +146,6 @@ namespace UnityEngine
 		internal override bool IsDestroyed { get { return destroyed || gameObject.destroyed; } }
 
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 
