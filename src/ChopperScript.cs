@@ -21,7 +21,7 @@ public class chopperScript : MonoBehaviour {
 	}
 	void Start()
 	{
-		level					 = PlayerPrefs.GetInt ("CurrentLevel", 1);
+		level					 = PlayerPrefs.GetInt (GameConstants.currentLevel, 1);
 
 		// Level 1 plays the run-up: running at 2.2 s, parent height fixed at 5.2 s, helicopter
 		// moving at 9.2 s, all in scaled time. The other listed levels show the gun meshes at

@@ -24,7 +24,7 @@ public class MySettings : MonoBehaviour {
     public void RateUsClicked()
     {
 		SoundManager.PlayFX(SoundManager.FX.ButtonClick);
-        PlayerPrefs.SetInt("RateUs", 1);
+        PlayerPrefs.SetInt(GameConstants.rateUs, 1);
 		Application.OpenURL(ConsoliAds.Instance.RateUsURL());
     }
 

@@ -130,7 +130,7 @@ public class Tutorial : MonoBehaviour
     void ArrangeScales()
     {
 
-        fireButton.transform.localScale = new Vector3(1f, 1f, 1f);
+        fireButton.transform.localScale = Vector3.one;
 
 
     }

@@ -56,7 +56,7 @@ public class MenuTests : GameTest
 		Assert.Equal(0, SessionManager.currentLevel);
 		levels.LevelClicked(2);
 		Assert.Equal(2, SessionManager.currentLevel);
-		Assert.Equal(3, PlayerPrefs.GetInt("CurrentLevel"));
+		Assert.Equal(3, PlayerPrefs.GetInt(GameConstants.currentLevel));
 		Assert.True(menu.weaponSelection.activeSelf && menu.headerSettings.GetChild(2).gameObject.activeSelf);
 		levels.OnUnlockAllLevelsPurchased();
 		Assert.All(levels.locks, l => Assert.False(l.activeSelf));
