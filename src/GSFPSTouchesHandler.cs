@@ -1,4 +1,7 @@
-public class GSFPSTouchesHandler : UnityEngine.EventSystems.EventTrigger {
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class GSFPSTouchesHandler : EventTrigger {
     /// <summary>
     /// Static, so all instances raise these same events; subscribers stay referenced until they
     /// unsubscribe.
@@ -6,7 +9,7 @@ public class GSFPSTouchesHandler : UnityEngine.EventSystems.EventTrigger {
     public static event TouchDelegate onTouchBeginEvent;
     public static event TouchDelegate onTouchMovEvent;
     public static event TouchDelegate onTouchEndEvent;
-    public override void OnBeginDrag(UnityEngine.EventSystems.PointerEventData data) {
+    public override void OnBeginDrag(PointerEventData data) {
         // Copied to a local so a subscriber removed between the null check and the call cannot
         // cause a null invocation.
         var handler = onTouchBeginEvent;
@@ -14,17 +17,17 @@ public class GSFPSTouchesHandler : UnityEngine.EventSystems.EventTrigger {
             handler(data.position);
         }
     }
-    public override void OnDrag(UnityEngine.EventSystems.PointerEventData data) {
+    public override void OnDrag(PointerEventData data) {
         var handler = onTouchMovEvent;
         if (handler != null) {
             handler(data.position);
         }
     }
-    public override void OnEndDrag(UnityEngine.EventSystems.PointerEventData data) {
+    public override void OnEndDrag(PointerEventData data) {
         var handler = onTouchEndEvent;
         if (handler != null) {
             handler(data.position);
         }
     }
-    public delegate void TouchDelegate(UnityEngine.Vector2 touch);
+    public delegate void TouchDelegate(Vector2 touch);
 }
